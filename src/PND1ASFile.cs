@@ -1,0 +1,10 @@
+namespace solmetix
+{
+    /// <summary>
+    /// Uses the PND1File layout unchanged; chkTextFileData checks the same columns for both.
+    /// </summary>
+    class PND1ASFile : PND1File
+    {
+
+    }
+}

@@ -230,14 +230,14 @@ namespace solmetix
                                 }
 
                             }
-                            else if (fileNamePattern.Length != 7)
-                            {
-                                transformFileName = transformFileName.Replace(".txt", "");
-                                FileUtil.WriteLog(transformFileName, "Pattern Command: File name \"" + transformFileName + "\" is incorrect.It must be this pattern " +
-                                    "\n\t> [TAX_TYPE]_[NID]_[BRANCH_NO(6)]_[TAX_YEAR(4)]_[TAX_MONTH(2)_[FORM_TYPE(2)]_[0-99].txt");
-                                LogUtils.InsertConvertProcess(transformFileName, "Convert|Error");
-                            }
                         }//if (fileNamePattern.Length == 7)
+                        else if (fileNamePattern.Length != 7)
+                        {
+                            transformFileName = transformFileName.Replace(".txt", "");
+                            FileUtil.WriteLog(transformFileName, "Pattern Command: File name \"" + transformFileName + "\" is incorrect.It must be this pattern " +
+                                "\n\t> [TAX_TYPE]_[NID]_[BRANCH_NO(6)]_[TAX_YEAR(4)]_[TAX_MONTH(2)_[FORM_TYPE(2)]_[0-99].txt");
+                            LogUtils.InsertConvertProcess(transformFileName, "Convert|Error");
+                        }
 
                     }//if (chkTextFileData(transformFileName)) {
                     else //if (chkTextFileData(transformFileName)) {
@@ -344,6 +344,15 @@ namespace solmetix
                 FileUtil.WriteLog(transformFileName, "# End Time:" + System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss tt"));
                 FileUtil.WriteLog(transformFileName, "----------------- [" + Program.ProductVersion + "] End Process Convert --------------------");
             }
+        }
+
+        /// <summary>
+        /// Hands the registration, parsed from the web service's or the offline JSON, on to the
+        /// creator, which writes the CSV in fileEnc.
+        /// </summary>
+        static void createCSV(CSVCreator objTargetCSV, Encoding fileEnc, Object regInfo)
+        {
+            objTargetCSV.createCSV(fileEnc, regInfo);
         }
 
         /// <summary>

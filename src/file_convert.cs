@@ -100,10 +100,10 @@ namespace solmetix
                             String sequence = pattern[6];
                             Boolean chk = true;
 
-                            // A sequence below 10 is taken to carry one leading zero: "07" becomes
-                            // "7".
+                            // A sequence below 10 loses its leading zero: "07" becomes "7", "7"
+                            // stays.
                             if (int.Parse(sequence) < 10) {
-                                sequence = sequence.Remove(0,1);
+                                sequence = int.Parse(sequence).ToString();
                             }
 
                             // A DB01 form other than 00 is accepted only after the preceding form

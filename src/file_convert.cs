@@ -1,6 +1,4 @@
-using Microsoft.CSharp;
 using Newtonsoft.Json;
-using RestSharp;
 using swc_utils;
 using System;
 using System.Collections.Generic;
@@ -11,7 +9,6 @@ using System.Reflection;
 using log4net;
 using System.Text.RegularExpressions;
 using System.Globalization;
-using Newtonsoft.Json.Linq;
 
 namespace solmetix
 {
@@ -47,7 +44,7 @@ namespace solmetix
             try
             {
                 FileUtil.startWriteLog(transformFileName, "----------------- [" + Program.ProductVersion + "] Start Process Convert --------------------");
-                FileUtil.WriteLog(transformFileName, "# Start Time:" + System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss tt"));
+                FileUtil.WriteLog(transformFileName, "# Start Time:" + DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss tt"));
 
                 if (transformFileName.Length > 0)
                 {
@@ -156,7 +153,7 @@ namespace solmetix
                                 // The detected encoding is used both for validation and for
                                 // writing the CSV.
                                 Encoding var_fileType = FileUtil.checkUTF8(var_transformFilePath);
-                                if (System.IO.Directory.Exists(var_transformFilePath) == true)
+                                if (Directory.Exists(var_transformFilePath))
                                 {
                                     Directory.CreateDirectory(var_transformFilePath);
                                 }
@@ -341,7 +338,7 @@ namespace solmetix
             finally
             {
                 // Runs on every path, so each log has matching start and end lines.
-                FileUtil.WriteLog(transformFileName, "# End Time:" + System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss tt"));
+                FileUtil.WriteLog(transformFileName, "# End Time:" + DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss tt"));
                 FileUtil.WriteLog(transformFileName, "----------------- [" + Program.ProductVersion + "] End Process Convert --------------------");
             }
         }
@@ -390,7 +387,7 @@ namespace solmetix
         static void createIfMissing(String path) 
         {
 
-            if (Directory.Exists(path) != true)
+            if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
             }
@@ -451,11 +448,11 @@ namespace solmetix
                 if (d > d1) return d1;
                 return d;
             }
-            else if (a && b == false)
+            else if (a && !b)
             {
                 return d;
             }
-            else if (a == false && b)
+            else if (!a && b)
             {
                 return d1;
             }
@@ -492,7 +489,7 @@ namespace solmetix
             String var_transformFilePath = "..\\transform\\" + type + "\\";
             var_transformFilePath = var_transformFilePath + fileName;
 
-            if (System.IO.File.Exists(var_transformFilePath))
+            if (File.Exists(var_transformFilePath))
             {
                 try
                 {
@@ -501,17 +498,17 @@ namespace solmetix
                     String v_type = obj2str(FileName.First());
 
                     // Form 00 rejects any negative paid or tax amount; zero is allowed.
-                    if (form_type.Equals("00") == true)
+                    if (form_type.Equals("00"))
                     {
                         List<PNDValidateModel> ps = getTypeIndex(v_type);
 
-                        string[] readText = System.IO.File.ReadAllLines(var_transformFilePath);
+                        string[] readText = File.ReadAllLines(var_transformFilePath);
                         Boolean ret = true;
                         foreach (string s in readText)
                         {
                             string[] args = s.Split('|');
                             //D
-                            if ((obj2str(args.First()).Equals("D")))
+                            if (obj2str(args.First()).Equals("D"))
                             {
                                 foreach (PNDValidateModel pdt in ps)
                                 {
@@ -530,7 +527,7 @@ namespace solmetix
                                 }
                             }
                             // Stops at the first rejected line, so only one error is logged.
-                            if (ret == false) { break; }
+                            if (!ret) { break; }
                         }
 
                         return ret;
@@ -542,7 +539,7 @@ namespace solmetix
                         List<PNDValidateModel> ps  = new List<PNDValidateModel>();
 
                         List<PNDValidateModel> idxs = getTypeIndex(v_type);
-                        string[] readText = System.IO.File.ReadAllLines(var_transformFilePath);
+                        string[] readText = File.ReadAllLines(var_transformFilePath);
                         int intNum = 0;
 
                         // The file is scanned once for each paid/tax column pair.
@@ -553,7 +550,7 @@ namespace solmetix
                             {
                                 string[] args = s.Split('|');
                                 //D
-                                if ((obj2str(args.First()).Equals("D")))
+                                if (obj2str(args.First()).Equals("D"))
                                 {
                                     intNum = intNum + 1;
 

@@ -108,23 +108,23 @@ namespace solmetix
                             // recorded.
                             if (TAX_TYPE == "DB01" && FORM_TYPE != "00")
                             {
-                                String tmp_FORM_TYPE = "";
+                                String previousFormType = "";
                                 if (int.Parse(FORM_TYPE) < 10)
                                 {
                                     // Two-digit form below 10: "03" gives "02", "01" gives "00".
-                                    tmp_FORM_TYPE = "0" + ((int.Parse(FORM_TYPE.Remove(0, 1)) - 1)).ToString();
+                                    previousFormType = "0" + (int.Parse(FORM_TYPE.Remove(0, 1)) - 1).ToString();
                                 }
                                 else {
                                     // From 10 up: "12" gives "11"; "10" gives "9", which the next
                                     // line pads to "09".
-                                    tmp_FORM_TYPE = ((int.Parse(FORM_TYPE) - 1)).ToString() ?? "";
-                                    tmp_FORM_TYPE= (tmp_FORM_TYPE != "9") ? tmp_FORM_TYPE : "0" + tmp_FORM_TYPE;
+                                    previousFormType = (int.Parse(FORM_TYPE) - 1).ToString();
+                                    previousFormType = (previousFormType != "9") ? previousFormType : "0" + previousFormType;
                                 }
 
-                                String val = LogUtils.getFile(TAX_TYPE, NID, BRANCH_NO, TAX_YEAR, TAX_MONTH, tmp_FORM_TYPE, sequence);
+                                String previousFormCount = LogUtils.getFile(TAX_TYPE, NID, BRANCH_NO, TAX_YEAR, TAX_MONTH, previousFormType, sequence);
                                 
                                 // A "0" result means the preceding form was not found.
-                                if (val == "0")
+                                if (previousFormCount == "0")
                                 {
                                     chk = false;
                                 }
@@ -145,14 +145,14 @@ namespace solmetix
                                 // Input and output folders are relative to the working directory,
                                 // one per tax type.
                                 var_transformFilePath = "..\\transform\\" + TAX_TYPE + "\\";
-                                String var__transformFileName = "..\\csv\\" + TAX_TYPE + "\\";
+                                String var_csvFolderPath = "..\\csv\\" + TAX_TYPE + "\\";
 
                                 var_transformFilePath = var_transformFilePath + transformFileName + ".txt";
 
                                 FileUtil.WriteLog(transformFileName, ">>> Checking UTF8");
                                 // The detected encoding is used both for validation and for
                                 // writing the CSV.
-                                Encoding var_fileType = FileUtil.checkUTF8(var_transformFilePath);
+                                Encoding var_fileEncoding = FileUtil.checkUTF8(var_transformFilePath);
                                 if (Directory.Exists(var_transformFilePath))
                                 {
                                     Directory.CreateDirectory(var_transformFilePath);
@@ -163,40 +163,40 @@ namespace solmetix
                                 // general catch.
                                 if (TAX_TYPE == "PND1")
                                 {
-                                    objTargetCSV = new CSVCreatorPND1(transformFileName, var_transformFilePath, var__transformFileName, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
+                                    objTargetCSV = new CSVCreatorPND1(transformFileName, var_transformFilePath, var_csvFolderPath, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
 
                                 }
                                 else if (TAX_TYPE == "PND1A")
                                 {
-                                    objTargetCSV = new CSVCreatorPND1A(transformFileName, var_transformFilePath, var__transformFileName, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
+                                    objTargetCSV = new CSVCreatorPND1A(transformFileName, var_transformFilePath, var_csvFolderPath, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
                                 }
                                 else if (TAX_TYPE == "PND1AS")
                                 {
-                                    objTargetCSV = new CSVCreatorPND1AS(transformFileName, var_transformFilePath, var__transformFileName, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
+                                    objTargetCSV = new CSVCreatorPND1AS(transformFileName, var_transformFilePath, var_csvFolderPath, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
                                 }
                                 else if (TAX_TYPE == "PND2")
                                 {
-                                    objTargetCSV = new CSVCreatorPND2(transformFileName, var_transformFilePath, var__transformFileName, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
+                                    objTargetCSV = new CSVCreatorPND2(transformFileName, var_transformFilePath, var_csvFolderPath, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
                                 }
                                 else if (TAX_TYPE == "PND2A")
                                 {
-                                    objTargetCSV = new CSVCreatorPND2A(transformFileName, var_transformFilePath, var__transformFileName, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
+                                    objTargetCSV = new CSVCreatorPND2A(transformFileName, var_transformFilePath, var_csvFolderPath, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
                                 }
                                 else if (TAX_TYPE == "PND3")
                                 {
-                                    objTargetCSV = new CSVCreatorPND3(transformFileName, var_transformFilePath, var__transformFileName, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
+                                    objTargetCSV = new CSVCreatorPND3(transformFileName, var_transformFilePath, var_csvFolderPath, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
                                 }
                                 else if (TAX_TYPE == "PND3A")
                                 {
-                                    objTargetCSV = new CSVCreatorPND3A(transformFileName, var_transformFilePath, var__transformFileName, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
+                                    objTargetCSV = new CSVCreatorPND3A(transformFileName, var_transformFilePath, var_csvFolderPath, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
                                 }
                                 else if (TAX_TYPE == "PND53")
                                 {
-                                    objTargetCSV = new CSVCreatorPND53(transformFileName, var_transformFilePath, var__transformFileName, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
+                                    objTargetCSV = new CSVCreatorPND53(transformFileName, var_transformFilePath, var_csvFolderPath, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
                                 }
                                 else if (TAX_TYPE == "DB01")
                                 {
-                                    objTargetCSV = new CSVCreatorDB01(transformFileName, var_transformFilePath, var__transformFileName, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
+                                    objTargetCSV = new CSVCreatorDB01(transformFileName, var_transformFilePath, var_csvFolderPath, TAX_TYPE, FORM_TYPE, sequence, TAX_MONTH, TAX_YEAR, NID, BRANCH_NO);
                                 }
 
 
@@ -205,10 +205,10 @@ namespace solmetix
                                 FileUtil.WriteLog(transformFileName, ">>> Validate Format");
                                 // validateData reports success as the string "true"; anything else
                                 // records Convert|Error without an exception.
-                                if (objTargetCSV.validateData(var_fileType) == "true")
+                                if (objTargetCSV.validateData(var_fileEncoding) == "true")
                                 {
                                     FileUtil.WriteLog(transformFileName, ">>> Create CSV");
-                                    createCSV(objTargetCSV, var_fileType, regInfo);
+                                    createCSV(objTargetCSV, var_fileEncoding, regInfo);
 									
                                     // The status text tells offline runs apart from online ones.
                                     if (args.Length == 4)

@@ -493,31 +493,31 @@ namespace solmetix
             {
                 try
                 {
-                    var FileName = Path.GetFileNameWithoutExtension(var_transformFilePath).Split('_');
-                    String form_type = obj2str(FileName[5]);
-                    String v_type = obj2str(FileName.First());
+                    var nameParts = Path.GetFileNameWithoutExtension(var_transformFilePath).Split('_');
+                    String form_type = obj2str(nameParts[5]);
+                    String v_type = obj2str(nameParts.First());
 
                     // Form 00 rejects any negative paid or tax amount; zero is allowed.
                     if (form_type.Equals("00"))
                     {
-                        List<PNDValidateModel> ps = getTypeIndex(v_type);
+                        List<PNDValidateModel> idxs = getTypeIndex(v_type);
 
                         string[] readText = File.ReadAllLines(var_transformFilePath);
                         Boolean ret = true;
                         foreach (string s in readText)
                         {
-                            string[] args = s.Split('|');
+                            string[] fields = s.Split('|');
                             //D
-                            if (obj2str(args.First()).Equals("D"))
+                            if (obj2str(fields.First()).Equals("D"))
                             {
-                                foreach (PNDValidateModel pdt in ps)
+                                foreach (PNDValidateModel idx in idxs)
                                 {
                                     // A pair is checked only when both fields are non-empty.
-                                    if (!String.IsNullOrEmpty(args[pdt.PAID]) && !string.IsNullOrEmpty(args[pdt.TAX]))
+                                    if (!String.IsNullOrEmpty(fields[idx.PAID]) && !string.IsNullOrEmpty(fields[idx.TAX]))
                                     {
-                                        Decimal val1 = obj2dec(args[pdt.PAID]);
-                                        Decimal val2 = obj2dec(args[pdt.TAX]);
-                                        if (val1 < 0 || val2 < 0)
+                                        Decimal paid = obj2dec(fields[idx.PAID]);
+                                        Decimal tax = obj2dec(fields[idx.TAX]);
+                                        if (paid < 0 || tax < 0)
                                         {
                                             ret = false;
                                             FileUtil.WriteLog(fileName, ">>> Error : ไม่สามารถบันทึกยอดเงินเป็นบวกและยอดเงินเป็นลบในการยื่นแบบฯ ฉบับเดียวกัน ในกรณีต้องการยื่นแบบปรับปรุง(ติดลบ) ให้ยื่นค.10 เพื่อขอคืนภาษี ณ สำนักงานสรรพากรพื้นที่ตามภูมิลำเนา จากนั้นเจ้าหน้าที่จะแนะนำให้ยื่นแบบปรับปรุงตามจำนวนที่อนุมัติคืนต่อไป");
@@ -536,11 +536,10 @@ namespace solmetix
                     {
                         // Other forms reject mixed signs across the whole file, not only within
                         // one line. All-negative files pass, as do all-positive ones.
-                        List<PNDValidateModel> ps  = new List<PNDValidateModel>();
+                        List<PNDValidateModel> signs = new List<PNDValidateModel>();
 
                         List<PNDValidateModel> idxs = getTypeIndex(v_type);
                         string[] readText = File.ReadAllLines(var_transformFilePath);
-                        int intNum = 0;
 
                         // The file is scanned once for each paid/tax column pair.
                         foreach(PNDValidateModel idx in idxs) 
@@ -548,21 +547,19 @@ namespace solmetix
 
                             foreach(String s in readText)
                             {
-                                string[] args = s.Split('|');
+                                string[] fields = s.Split('|');
                                 //D
-                                if (obj2str(args.First()).Equals("D"))
+                                if (obj2str(fields.First()).Equals("D"))
                                 {
-                                    intNum = intNum + 1;
-
-                                    if (!String.IsNullOrEmpty(args[idx.PAID]) && !string.IsNullOrEmpty(args[idx.TAX]))
+                                    if (!String.IsNullOrEmpty(fields[idx.PAID]) && !string.IsNullOrEmpty(fields[idx.TAX]))
                                     {
-                                        Decimal val1 = obj2dec(args[idx.PAID]);
-                                        Decimal val2 = obj2dec(args[idx.TAX]);
+                                        Decimal paid = obj2dec(fields[idx.PAID]);
+                                        Decimal tax = obj2dec(fields[idx.TAX]);
                                         // Only the sign is kept: -1, 0 or 1.
-                                        ps.Add(new PNDValidateModel() 
+                                        signs.Add(new PNDValidateModel() 
                                         {
-                                            PAID = checkInt(val1),
-                                            TAX = checkInt(val2)
+                                            PAID = dec2sign(paid),
+                                            TAX = dec2sign(tax)
                                         });
                                     }
                                 
@@ -574,10 +571,10 @@ namespace solmetix
                         Boolean ret = true;
 
                         // Zero counts as neither sign, so zero amounts never cause a rejection.
-                        Boolean hasPositivePaid = ps.Where(x => x.PAID > 0).Any();
-                        Boolean hasNegativePaid = ps.Where(x => x.PAID < 0).Any();
-                        Boolean hasPositiveTax = ps.Where(x => x.TAX > 0).Any();
-                        Boolean hasNegativeTax = ps.Where(x => x.TAX < 0).Any();
+                        Boolean hasPositivePaid = signs.Any(x => x.PAID > 0);
+                        Boolean hasNegativePaid = signs.Any(x => x.PAID < 0);
+                        Boolean hasPositiveTax = signs.Any(x => x.TAX > 0);
+                        Boolean hasNegativeTax = signs.Any(x => x.TAX < 0);
 
                         String errMsg = ">>> Error : ไม่สามารถบันทึกยอดเงินเป็นบวกและยอดเงินเป็นลบในการยื่นแบบฯ ฉบับเดียวกัน ในกรณีต้องการยื่นแบบปรับปรุง(ติดลบ) ให้ยื่นค.10 เพื่อขอคืนภาษี ณ สำนักงานสรรพากรพื้นที่ตามภูมิลำเนา จากนั้นเจ้าหน้าที่จะแนะนำให้ยื่นแบบปรับปรุงตามจำนวนที่อนุมัติคืนต่อไป";
                         // The branches are exclusive, so at most one message is logged per file.
@@ -657,7 +654,7 @@ namespace solmetix
         /// <summary>
         /// Reduces an amount to its sign.
         /// </summary>
-        static int checkInt(Decimal val) 
+        static int dec2sign(Decimal val) 
         {
             if (val > 0)
             {

@@ -429,32 +429,31 @@ namespace solmetix
             string resultToMatch = obj2str(obj);
 
             CultureInfo provider = new CultureInfo("tr-TR");
-            CultureInfo provider1 = new CultureInfo("en-US");
 
-            String tmp_Em_str = Regex.Replace(resultToMatch, @"\s+|[a-z|A-Z]", "");
-            decimal d;
+            String amountText = Regex.Replace(resultToMatch, @"\s+|[a-z|A-Z]", "");
+            decimal commaValue;
             // tr-TR reads ',' as the decimal point and '.' as a thousands mark. This call allows
             // no sign, so negative amounts only come through the next parse.
-            bool a = decimal.TryParse(tmp_Em_str, NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands, provider, out d);
-            decimal d1;
+            bool commaParsed = decimal.TryParse(amountText, NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands, provider, out commaValue);
+            decimal pointValue;
             // Uses the thread culture, en-US when run from convertFile, with a leading sign
             // allowed.
-            bool b = decimal.TryParse(tmp_Em_str, out d1);
+            bool pointParsed = decimal.TryParse(amountText, out pointValue);
 
             // When both parses succeed the smaller wins: "1.5" reads as 15 above and 1.5 here, and
             // "1,5" reads as 1.5 above and 15 here, so both return 1.5.
-            if (a && b)
+            if (commaParsed && pointParsed)
             {
-                if (d > d1) return d1;
-                return d;
+                if (commaValue > pointValue) return pointValue;
+                return commaValue;
             }
-            else if (a && !b)
+            else if (commaParsed && !pointParsed)
             {
-                return d;
+                return commaValue;
             }
-            else if (!a && b)
+            else if (!commaParsed && pointParsed)
             {
-                return d1;
+                return pointValue;
             }
             else
             {

@@ -357,10 +357,10 @@ namespace solmetix
         /// </summary>
         static void createMasterFolder(String rootFolderApp) 
         {
-            List<String> ls = getListMasterFolder();
+            List<String> folders = getListMasterFolder();
 
-            foreach (String str in ls) { 
-                createIfMissing(rootFolderApp + str);
+            foreach (String folder in folders) { 
+                createIfMissing(rootFolderApp + folder);
             }
         }
 
